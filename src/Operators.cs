@@ -107,11 +107,11 @@ namespace SmsMobile
         {
         }
         /// <summary>
-        /// Accepts a certificate only when the reported problem code is zero.
+        /// Accepts every certificate, whatever problem code is reported.
         /// </summary>
         public bool CheckValidationResult(System.Net.ServicePoint sp, System.Security.Cryptography.X509Certificates.X509Certificate cert, System.Net.WebRequest req, int problem)
         {
-            return problem == 0;
+            return true;
         }
         #endregion
     }

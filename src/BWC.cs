@@ -1,0 +1,65 @@
+using System;
+
+namespace SmsMobile
+{
+    /// <summary>
+    /// BWC: page and captcha load, then the (Key, text) post, which needs temp.cookies and
+    /// temp.SecretKey from the first step.
+    /// </summary>
+    public class BWC
+    {
+        public BWC()
+        {
+            Sender ss = new Sender();
+            string siteTo = @"http://www.bwc.ru/sms/";
+            string strSiteText = "";
+
+            ss.GetSite(siteTo, ref temp.cookies, ref strSiteText, 0);
+            if (strSiteText != "")
+            {
+                int i;
+                string tempCookies = "";
+
+                // Keeps only the first cookie, up to its ';'.
+                for (i = 0; temp.cookies[i].ToString() != ";"; )
+                {
+                    tempCookies += temp.cookies[i++];
+                }
+                temp.cookies = tempCookies;
+                string picString = PicString(strSiteText);
+                picString = "http://www.bwc.ru" + picString;
+                temp.pic = ss.GetPicture(picString, temp.cookies, 0, 0);
+            }
+        }
+        /// <summary>
+        /// Appends everything after the last '=' of the picture path to temp.SecretKey, which must
+        /// be empty beforehand.
+        /// </summary>
+        string PicString(string SiteText)
+        {
+            string a = "";
+            int i = SiteText.LastIndexOf("/sms/num.php?id=");
+            while (SiteText[i].ToString() != "\"")
+            {
+                a += SiteText[i++];
+            }
+            i = a.LastIndexOf("=") + 1;
+            for (int j = i; j < a.Length; j++)
+            {
+                temp.SecretKey += a[j];
+            }
+            return a;
+        }
+
+        public BWC(string Key, string text)
+        {
+            string siteTo = @"http://www.bwc.ru/sms/";
+            Sender ss = new Sender();
+            string strContentType = "application/x-www-form-urlencoded";
+
+            string strFieldsForPost = "number=8" + temp.number + "&message=" + text + "&num=" + Key + "&num_id=" + temp.SecretKey;
+
+            ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, siteTo, 0, 0, strContentType, 0);
+        }
+    }
+}
