@@ -205,6 +205,10 @@ namespace SmsMobile
             }
             try
             {
+                if (https == 1)
+                {
+                    System.Net.ServicePointManager.CertificatePolicy = new SmsMobile.TrustAllCertificatePolicy();
+                }
                 // posting is sent as given, so callers must URL-encode its values in the same code
                 // page.
                 byte[] requestData = System.Text.Encoding.GetEncoding(kod).GetBytes(posting);
@@ -219,10 +223,6 @@ namespace SmsMobile
             }
             try
             {
-                if (https == 1)
-                {
-                    System.Net.ServicePointManager.CertificatePolicy = new SmsMobile.TrustAllCertificatePolicy();
-                }
                 req.ContentType = CType;
                 System.Net.HttpWebResponse res = (System.Net.HttpWebResponse)req.GetResponse();
                 Encoding enc = System.Text.Encoding.GetEncoding(kod);

@@ -134,6 +134,8 @@ namespace SmsMobile.Tests
         static string[] Send(string number, Func<string> code)
         {
             int before = File.ReadAllLines(outbox).Length;
+            // As in a program just started, no earlier request has set the certificate policy.
+            System.Net.ServicePointManager.CertificatePolicy = null;
             Exception error = null;
             Thread ui = new Thread(delegate ()
             {
