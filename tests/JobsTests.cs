@@ -110,33 +110,47 @@ namespace SmsMobile.Tests
         [InlineData("9145234567", "sms.kamchatka.ru", "Num2=9145234567")]
         [InlineData("9015234567", "www.skylink.ru", "ctl00$pageContent$TextBox2=9015234567")]
         [InlineData("9149234567", "icm.magadan.ru", "To=9149234567")]
-        [InlineData("375291234567", "websms.velcom.by", "phone=1234567")]
+        [InlineData("375291234567", "websms.velcom.by", "phone=1234567 num=119")]
         [InlineData("375331234567", "www.freesms.mts.by", "NDC=33 mobnum=1234567")]
         public void Send_job_posts_the_number_and_text(string number, string host, string sent)
         {
-            string line = Assert.Single(Send(number, delegate { return Gateway.Code(host); })) + "\t";
+            string said;
+            string line = Assert.Single(Send(number, delegate { return Gateway.Code(host); }, out said)) + "\t";
             Assert.StartsWith(host + "\t", line);
             foreach (string field in sent.Split(' ')) Assert.Contains("\t" + field + "\t", line);
             Assert.Contains("=" + Text + "\t", line);
+            Assert.Equal("Сообщение отправлено", said);
         }
 
         [Fact]
         public void Send_job_with_a_wrong_code_is_refused()
         {
-            Assert.Empty(Send("9028234567", delegate { return "wrong"; }));
+            string said;
+            Assert.Empty(Send("9028234567", delegate { return "wrong"; }, out said));
             Assert.Equal(1, temp.rez);
+        }
+
+        [Fact]
+        public void Send_job_with_an_unknown_number_says_so()
+        {
+            string said;
+            temp.rez = 0;
+            Assert.Empty(Send("8554012345", delegate { return "wrong"; }, out said));
+            Assert.Equal("Оператор не найден", said);
+            Assert.Equal(0, temp.rez);
         }
 
         /// <summary>
         /// Sends through the main form as a user does: number and text, send, the code, send.
-        /// Returns the lines that the outbox gained.
+        /// Returns the lines that the outbox gained, and what the form said last.
         /// </summary>
-        static string[] Send(string number, Func<string> code)
+        static string[] Send(string number, Func<string> code, out string said)
         {
             int before = File.ReadAllLines(outbox).Length;
             // As in a program just started, no earlier request has set the certificate policy.
             System.Net.ServicePointManager.CertificatePolicy = null;
             Exception error = null;
+            string label = null;
             Thread ui = new Thread(delegate ()
             {
                 try
@@ -152,6 +166,7 @@ namespace SmsMobile.Tests
                             form.Controls["textBox3"].Text = code();
                             form.Menu.MenuItems[0].PerformClick();
                         }
+                        label = form.Controls["label4"].Text;
                     }
                 }
                 catch (Exception e)
@@ -164,6 +179,7 @@ namespace SmsMobile.Tests
             ui.Start();
             Assert.True(ui.Join(TimeSpan.FromSeconds(60)), "the form did not finish");
             Assert.Null(error);
+            said = label;
             return File.ReadAllLines(outbox).Skip(before).ToArray();
         }
     }
