@@ -57,7 +57,7 @@ namespace SmsMobile
             string strContentType = "application/x-www-form-urlencoded";
 
             // The code field is a fixed value, while the number, text and typed captcha vary.
-            string strFieldsForPost = @"code=99544&__form_msg_state=process&number=" + number + "&message=" + text + "&captcha=" + Key + "&sendMsg=";
+            string strFieldsForPost = @"code=99544&__form_msg_state=process&number=" + number + "&message=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.UTF8) + "&captcha=" + Key + "&sendMsg=";
 
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 65001, urlReferrer, 0, 0, strContentType, 0);
 

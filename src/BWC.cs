@@ -57,7 +57,7 @@ namespace SmsMobile
             Sender ss = new Sender();
             string strContentType = "application/x-www-form-urlencoded";
 
-            string strFieldsForPost = "number=8" + temp.number + "&message=" + text + "&num=" + Key + "&num_id=" + temp.SecretKey;
+            string strFieldsForPost = "number=8" + temp.number + "&message=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&num=" + Key + "&num_id=" + temp.SecretKey;
 
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, siteTo, 0, 0, strContentType, 0);
         }

@@ -42,7 +42,7 @@ namespace SmsMobile
             string strContentType = "application/x-www-form-urlencoded";
 
             // message_limit counts down from 118, matching dlina; an 18-character text sends 100.
-            string strFieldsForPost = "op=send_sms&dlina=118&lg=latukr&num_pref=" + number1 + "&phone_num=" + number2 + "&text_message=" + text + "&lang=latukr&message_limit=" + (118 - text.Length) + "&keystring=" + Key +
+            string strFieldsForPost = "op=send_sms&dlina=118&lg=latukr&num_pref=" + number1 + "&phone_num=" + number2 + "&text_message=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&lang=latukr&message_limit=" + (118 - text.Length) + "&keystring=" + Key +
                                       "&submit=%C2%B3%E4%EF%F0%E0%E2%E8%F2%E8";
 
 

@@ -63,9 +63,9 @@ namespace SmsMobile
             Sender sender = new Sender();
           
             string ContentType = "application/x-www-form-urlencoded";
-            // The number is read from temp.number. The message and the key go into the form
-            // unencoded.
-            string postData = "to=" + temp.number + "&message=" + text + "&send_date=&captcha_code=" + temp.SecretKey + "&captcha_text=" + Key;
+            // The number is read from temp.number. The message goes into the form URL-encoded, the
+            // key as typed.
+            string postData = "to=" + temp.number + "&message=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&send_date=&captcha_code=" + temp.SecretKey + "&captcha_text=" + Key;
             
             sender.PostToSite(url, postData, temp.cookies, 1251, referer, 0, 0, ContentType,0);
         }
@@ -85,7 +85,7 @@ namespace SmsMobile
             string ContentType = "application/x-www-form-urlencoded";
             // This operator needs no picture, so no page is loaded first. The chars, x and y
             // fields are sent as fixed values.
-            string postData = "object=smssender&mode=send_sms&phone=7" + temp.number + "&sendtext=" + text + "&chars=%3Cfont+color%3D%27green%27%3E6%3C%2Ffont%3E&x=37&y=7";
+            string postData = "object=smssender&mode=send_sms&phone=7" + temp.number + "&sendtext=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&chars=%3Cfont+color%3D%27green%27%3E6%3C%2Ffont%3E&x=37&y=7";
 
 
             sender.PostToSite(url, postData, temp.cookies, 1251, url, 0, 0, ContentType,0);
@@ -158,7 +158,7 @@ namespace SmsMobile
             string url = "http://www.ycc.ru/sendsms/";
             Sender sender = new Sender();
             string ContentType = "application/x-www-form-urlencoded";
-            string postData = "sendsms=yes&cc=" + temp.SecretKey + "&from_name=%DF&prefix=7" + area + "&phone_number=" + number + "&text_sms=" + text + "&imgcc=" + Key + "&sim=248&submit.x=26&submit.y=10";
+            string postData = "sendsms=yes&cc=" + temp.SecretKey + "&from_name=%DF&prefix=7" + area + "&phone_number=" + number + "&text_sms=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&imgcc=" + Key + "&sim=248&submit.x=26&submit.y=10";
 
 
             sender.PostToSite(url, postData, temp.cookies, 1251, url, 0, 0, ContentType,0);
@@ -220,7 +220,7 @@ namespace SmsMobile
             string url = temp.SecretKey2;
             Sender sender = new Sender();
             string ContentType = "application/x-www-form-urlencoded";
-            string postData = "code=" + Key + "&phone=" + temp.number + "&text=" + text + "&sid=" + temp.SecretKey;
+            string postData = "code=" + Key + "&phone=" + temp.number + "&text=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&sid=" + temp.SecretKey;
 
 
             sender.PostToSite(url, postData, temp.cookies, 1251, url, 0, 0, ContentType,0);
@@ -241,7 +241,7 @@ namespace SmsMobile
             temp.cookies = "__utmz=204677650.1244817621.1.1.utmccn=(direct)|utmcsr=(direct)|utmcmd=(none); __utma=204677650.1736786034.1244817621.1244817621.1245056441.2";
             Sender sender = new Sender();
             string ContentType = "application/x-www-form-urlencoded";
-            string postData = "object=smssender&mode=send_sms&phone=7" + temp.number + "&sendtext=" + text + "&chars=%3Cfont+color%3D%27green%27%3E6%3C%2Ffont%3E&x=17&y=2";
+            string postData = "object=smssender&mode=send_sms&phone=7" + temp.number + "&sendtext=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&chars=%3Cfont+color%3D%27green%27%3E6%3C%2Ffont%3E&x=17&y=2";
 
 
             sender.PostToSite(url, postData, temp.cookies, 1251, url, 0, 0, ContentType,0);
@@ -299,7 +299,7 @@ namespace SmsMobile
             }
 
             string ContentType = "application/x-www-form-urlencoded";
-            string postData = "number=" + number + "&message=" + text + "&code=" + Key + "&send=%CE%F2%EF%F0%E0%E2%E8%F2%FC";
+            string postData = "number=" + number + "&message=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&code=" + Key + "&send=%CE%F2%EF%F0%E0%E2%E8%F2%FC";
 
             sender.PostToSite(url, postData, temp.cookies, 1251, url, 0, 0, ContentType,0);
         }
@@ -352,7 +352,7 @@ namespace SmsMobile
 
             Sender sender = new Sender();
             string ContentType = "application/x-www-form-urlencoded";
-            string postData = "code=" + Key + "&phone=8" + temp.number + "&smsbody=" + text ;
+            string postData = "code=" + Key + "&phone=8" + temp.number + "&smsbody=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) ;
             sender.PostToSite(url, postData, temp.cookies, 1251, url, 0, 0, ContentType,0);
         }
     }
@@ -401,7 +401,7 @@ namespace SmsMobile
 
             Sender sender = new Sender();
             string ContentType = "application/x-www-form-urlencoded";
-            string postData = "Num2=" + temp.number + "&Select=%D8%E0%E1%EB%EE%ED%FB&Msg2=" + text + "&AbSignDef=&UN=" + Key + "&Submit2=%CE%F2%EF%F0%E0%E2%E8%F2%FC" ;
+            string postData = "Num2=" + temp.number + "&Select=%D8%E0%E1%EB%EE%ED%FB&Msg2=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&AbSignDef=&UN=" + Key + "&Submit2=%CE%F2%EF%F0%E0%E2%E8%F2%FC" ;
             sender.PostToSite(url, postData, temp.cookies, 1251, url, 0, 0, ContentType,0);
         }
     }
@@ -476,7 +476,7 @@ namespace SmsMobile
             string secretkey2 = Trans(temp.SecretKey2);
             string ContentType = "application/x-www-form-urlencoded";
             // TextBox4 carries the message length in characters.
-            string postData = "__EVENTTARGET=&__EVENTARGUMENT=&__VIEWSTATE=" + secretkey + "&__EVENTVALIDATION=" + secretkey2 + "&ctl00%24Ctrl_main_menu1%24hf_partID=1&ctl00%24Ctrl_part_menu1%24hf_partID=1&ctl00%24txtSearch=&ctl00%24pageContent%24TextBox1=" + Key + "&ctl00%24pageContent%24TextBox2=" + temp.number + "&ctl00%24pageContent%24TextBox3=" + textii + "&ctl00%24pageContent%24TextBox4=" + textii.Length + "&ctl00%24pageContent%24BtnSend=%D0%9E%D1%82%D0%BF%D1%80%D0%B0%D0%B2%D0%B8%D1%82%D1%8C";
+            string postData = "__EVENTTARGET=&__EVENTARGUMENT=&__VIEWSTATE=" + secretkey + "&__EVENTVALIDATION=" + secretkey2 + "&ctl00%24Ctrl_main_menu1%24hf_partID=1&ctl00%24Ctrl_part_menu1%24hf_partID=1&ctl00%24txtSearch=&ctl00%24pageContent%24TextBox1=" + Key + "&ctl00%24pageContent%24TextBox2=" + temp.number + "&ctl00%24pageContent%24TextBox3=" + System.Web.HttpUtility.UrlEncode(textii, System.Text.Encoding.UTF8) + "&ctl00%24pageContent%24TextBox4=" + textii.Length + "&ctl00%24pageContent%24BtnSend=%D0%9E%D1%82%D0%BF%D1%80%D0%B0%D0%B2%D0%B8%D1%82%D1%8C";
 
             sender.PostToSite(url, postData, temp.cookies, 65001, url, 0, 0, ContentType,0);
         }
@@ -549,7 +549,7 @@ namespace SmsMobile
             Sender sender = new Sender();
           
             // The date and delay fields are fixed values; they do not follow the clock.
-            string postData = "MMObjectType=0&isFree=1&MMObjectID=&antispamText=" + Key + "&textTableRecordId=" + temp.SecretKey + "&To=" + temp.number + "&Msg=" + textii + "&count=" + textii.Length + "&Day=06&Mon=03&Year=2010&Hour=10&Min=16&DelayDay=05&DelayMon=03&DelayYear=2008&DelayHour=10&DelayMin=15&x=31&y=14";
+            string postData = "MMObjectType=0&isFree=1&MMObjectID=&antispamText=" + Key + "&textTableRecordId=" + temp.SecretKey + "&To=" + temp.number + "&Msg=" + System.Web.HttpUtility.UrlEncode(textii, System.Text.Encoding.UTF8) + "&count=" + textii.Length + "&Day=06&Mon=03&Year=2010&Hour=10&Min=16&DelayDay=05&DelayMon=03&DelayYear=2008&DelayHour=10&DelayMin=15&x=31&y=14";
             string ContentType = "application/x-www-form-urlencoded";
             sender.PostToSite(url, postData, temp.cookies, 65001, url, 0, 0, ContentType,1);
         }
@@ -599,7 +599,7 @@ namespace SmsMobile
             string ContentType = "application/x-www-form-urlencoded";
             // num is the remaining length. For example, maxLen 140 and a 20-character text give
             // 120.
-            string postData = "send=1&sms=ytcghfdtlkbdjgjfkexbk&gp=uyrtaabd1_aavvci&_en=0&_by=0&nat=29&phone=" + number + "&smslang=rus&SM=" + text + "&num=" + (temp.maxLen - text.Length) + "&m1=" + Key;
+            string postData = "send=1&sms=ytcghfdtlkbdjgjfkexbk&gp=uyrtaabd1_aavvci&_en=0&_by=0&nat=29&phone=" + number + "&smslang=rus&SM=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&num=" + (temp.maxLen - text.Length) + "&m1=" + Key;
 
 
             sender.PostToSite(url, postData, temp.cookies, 1251, url, 0, 0, ContentType,0);
@@ -666,7 +666,7 @@ namespace SmsMobile
 
             string ContentType = "application/x-www-form-urlencoded";
             // To still carries the whole number alongside the split Prefix, NDC and mobnum fields.
-            string postData = "MMObjectType=0&isFree=1&MMObjectID=&antispamText=" + Key + "&textTableRecordId=" + temp.SecretKey + "&Prefix=375&To=" + temp.number + "&NDC=" + NDC + "&mobnum=" + number + "&Msg=" + text + "&count=" + text.Length + "&Hour=10&Min=05&Day=02&Mon=08&Year=2010";
+            string postData = "MMObjectType=0&isFree=1&MMObjectID=&antispamText=" + Key + "&textTableRecordId=" + temp.SecretKey + "&Prefix=375&To=" + temp.number + "&NDC=" + NDC + "&mobnum=" + number + "&Msg=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&count=" + text.Length + "&Hour=10&Min=05&Day=02&Mon=08&Year=2010";
             sender.PostToSite(url, postData, temp.cookies, 1251, url, 0, 0, ContentType,0);
 
 

@@ -57,7 +57,7 @@ namespace SmsMobile
             Sender ss = new Sender();
             string strContentType = "application/x-www-form-urlencoded";
 
-            string strFieldsForPost = "phone=" + temp.number + "&txt=" + text + "&keystring=" + Key + "&smscode=" + temp.SecretKey;
+            string strFieldsForPost = "phone=" + temp.number + "&txt=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&keystring=" + Key + "&smscode=" + temp.SecretKey;
 
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, siteTo, 0, 0, strContentType, 0);
         }

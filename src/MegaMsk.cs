@@ -116,7 +116,7 @@ namespace SmsMobile
             };
             // The trailing spaces in the go and lang values are part of the values. messlen counts
             // down from 150, so a 40-character text sends 110. send_month is a fixed 12.
-            string strFieldsForPost = "codekey="+temp.SecretKey+"&charcheck=йцукен&lang=rus                      &codevalue="+Key+"&prefix=7"+number1+"&addr="+number2+"&message="+text+"&messlen="+(150-text.Length)+"&go=Отправить сейчас                        &send_day="+now.Day.ToString()+"&send_month=12&send_hour="+
+            string strFieldsForPost = "codekey="+temp.SecretKey+"&charcheck=йцукен&lang=rus                      &codevalue="+Key+"&prefix=7"+number1+"&addr="+number2+"&message="+System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.UTF8)+"&messlen="+(150-text.Length)+"&go=Отправить сейчас                        &send_day="+now.Day.ToString()+"&send_month=12&send_hour="+
                                             now.Hour.ToString()+"&send_minute="+now.Minute.ToString()+"&send_year="+now.Year.ToString();
             string urlReferrer = siteTo;
             string strContentType = "application/x-www-form-urlencoded";

@@ -57,7 +57,7 @@ namespace SmsMobile
             Sender ss = new Sender();
             string strContentType = "application/x-www-form-urlencoded";
 
-            string strFieldsForPost = "number=" + temp.number + "&text=" + text + "&keycode=" + Key + "&key=" + temp.SecretKey;
+            string strFieldsForPost = "number=" + temp.number + "&text=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&keycode=" + Key + "&key=" + temp.SecretKey;
 
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, siteTo, 0, 0, strContentType, 0);
         }

@@ -57,7 +57,7 @@ namespace SmsMobile
             Sender ss = new Sender();
             string strContentType = "application/x-www-form-urlencoded";
 
-            string strFieldsForPost = "phone=7" + temp.number + "&msg=" + text + "&kod=" + Key + "&id=" + temp.SecretKey;
+            string strFieldsForPost = "phone=7" + temp.number + "&msg=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&kod=" + Key + "&id=" + temp.SecretKey;
 
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, siteTo, 0, 0, strContentType, 0);
         }

@@ -36,12 +36,14 @@ namespace SmsMobile
         }
         /// <summary>
         /// Appends everything after the last '=' to temp.SecretKey rather than replacing it, so
-        /// SecretKey must be empty beforehand.
+        /// SecretKey must be empty beforehand. A page without the picture gives an empty path, and
+        /// the picture request then fails with its message.
         /// </summary>
         string PicString(string SiteText)
         {
             string a = "";
             int i = SiteText.LastIndexOf("antirobot/index.php");
+            if (i < 0) return a;
             while (SiteText[i].ToString() != "\"")
             {
                 a += SiteText[i++];
@@ -71,7 +73,7 @@ namespace SmsMobile
             string strContentType = "application/x-www-form-urlencoded";
             
             // The send value is fixed percent-encoded bytes, kept as-is.
-            string strFieldsForPost = "tll=" + number2 + "&txt=" + text + "&keystring=" + Key + "&send=%CE%F2%EF%F0%E0%E2%E8%F2%FC&smscode=" + temp.SecretKey;
+            string strFieldsForPost = "tll=" + number2 + "&txt=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&keystring=" + Key + "&send=%CE%F2%EF%F0%E0%E2%E8%F2%FC&smscode=" + temp.SecretKey;
                       
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, urlReferrer, 1, 0, strContentType, 0);
         }

@@ -52,7 +52,7 @@ namespace SmsMobile
             string strContentType = "application/x-www-form-urlencoded";
             
             // The whole number goes in one field, and the scheduling fields are left blank.
-            string strFieldsForPost =  "phone_number=" + temp.number + "&msg=" + text +
+            string strFieldsForPost =  "phone_number=" + temp.number + "&msg=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.UTF8) +
                 "&sender=&day=&month=&hours=&" +
                     "minutes=&passwd=" + Key;
                       

@@ -66,7 +66,7 @@ namespace SmsMobile
             
             // messlen counts down from 280; a 30-character text sends 250.
             string strFieldsForPost = "cc=" + temp.SecretKey + "&prefix=" + number1 + "&Addr=" + number2 + "&txtSM=" +
-                                    text + "&messlen=" + (280-text.Length) + "&send_time=now&vixod=" + Key + "&image.x=39&image.y=0";
+                                    System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&messlen=" + (280-text.Length) + "&send_time=now&vixod=" + Key + "&image.x=39&image.y=0";
                       
             // Posted to the "?s" address, with the plain page address as referrer.
             ss.PostToSite(urlReferrer, strFieldsForPost, temp.cookies, 1251, siteTo, 1, 0, strContentType, 0);

@@ -41,7 +41,7 @@ namespace SmsMobile
             string strContentType = "application/x-www-form-urlencoded";
             // len counts down from 120; a 20-character text sends 100.
             string strFieldsForPost = "cmdSend=sent&length_msg=&network1=" + number1 + "&Phone1=" +
-                                number2 + "&Message=" + text + "&len=" + (120 - text.Length) + "&anti=" + Key;
+                                number2 + "&Message=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&len=" + (120 - text.Length) + "&anti=" + Key;
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, siteTo, 0, 0, strContentType, 0);
             
         }

@@ -59,8 +59,8 @@ namespace SmsMobile
         /// <summary>
         /// Reads ss as entries "prefix|low-high," and every entry, including the last, must end
         /// with a comma. For n0 "9031234567" and entry "903|1000000-1999999,", "903" matches and
-        /// "1234567" lies within the range, so op is returned. n0 must be at least prefix plus
-        /// low-bound length long. Non-digit slices make Convert.ToInt32 throw.
+        /// "1234567" lies within the range, so op is returned. A number shorter than prefix plus
+        /// low bound is not compared. Non-digit slices make Convert.ToInt32 throw.
         /// </summary>
         private string srch(string ss, string n0, string op)
         {
@@ -83,9 +83,9 @@ namespace SmsMobile
                 {
                     no2 = no2 + ss[i++];
                 }i++;
-                // With an empty number the entries are still parsed but never compared, so the
-                // result is "".
-                if (n0.Length != 0)
+                // With a number shorter than the entry needs the entries are still parsed but never
+                // compared, so the result is "".
+                if (n0.Length >= def.Length + no1.Length)
                 {
                     string n00 = "";
                     for (int j = 0; j < def.Length; j++) n00 = n00 + n0[j];
@@ -107,18 +107,18 @@ namespace SmsMobile
         {
         }
         /// <summary>
-        /// Accepts every certificate, whatever problem code is reported.
+        /// Accepts a certificate only when the reported problem code is zero.
         /// </summary>
         public bool CheckValidationResult(System.Net.ServicePoint sp, System.Security.Cryptography.X509Certificates.X509Certificate cert, System.Net.WebRequest req, int problem)
         {
-            return true;
+            return problem == 0;
         }
         #endregion
     }
    
     /// <summary>
-    /// Checks online only while temp.update is 0. Scan gives 0 when the page is empty, 1 when the
-    /// version differs and 3 when it matches. A status of 3 is written to update.ver as 1.
+    /// Checks online only while temp.update is 0. Scan gives 0 when the page has no "Last:", 1 when
+    /// the version differs and 3 when it matches. A status of 3 is written to update.ver as 1.
     /// </summary>
     public class Version
     {
@@ -152,7 +152,7 @@ namespace SmsMobile
         }
         public int Scan(string SiteText)
         {
-            if (SiteText != "")
+            if (SiteText.Contains("Last:"))
             {
                 int i = 0;
                 string text = "";

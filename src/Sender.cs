@@ -17,7 +17,7 @@ namespace SmsMobile
         /// <summary>
         /// Sends a raw HTTP/1.1 GET to port 80 of the first resolved address. "Connection: Close"
         /// makes the server end the stream, so the loop stops when Receive returns 0. The result
-        /// includes the response headers. It is null if a socket error comes before any data.
+        /// includes the response headers. It is empty if a socket error comes before any data.
         /// </summary>
         public string Soc(string ss, string ss1)
         {
@@ -27,7 +27,7 @@ namespace SmsMobile
             byte[] to_send = Encoding.GetBytes(params_to_send);
             Byte[] response = new Byte[256];
             Socket fd = null;
-            string page = null;
+            string page = "";
             try
             {
                 //соединяемся
@@ -71,6 +71,7 @@ namespace SmsMobile
             req.Accept = "text/html, application/xml;q=0.9, application/xhtml+xml, image/png, image/jpeg, image/gif, image/x-xbitmap, image/pjpeg, application/x-shockwave-flash, application/vnd.ms-excel, application/vnd.ms-powerpoint, application/msword, */*;q=0.1";
             req.Headers.Add("Accept-Language", "ru,en;q=0.9,ru-RU;q=0.8");
             req.Headers.Add("Accept-Encoding", "deflate, gzip, x-gzip, identity, chunked, *;q=0");
+            req.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             // Timeout is in milliseconds: 80 seconds.
             req.Timeout = 80000;
             req.AllowWriteStreamBuffering = true;
@@ -132,6 +133,7 @@ namespace SmsMobile
             if (Gzip == 1)
             {
                 req.Headers.Add("Accept-Encoding", "deflate, gzip, x-gzip, identity, *;q=0");
+                req.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             }
             // The referer is sent only when the operator found is "Velcom".
             if (temp.oper == "Velcom") req.Referer = "http://websms.velcom.by/ru/services/web-sms/"; //РЕФЕРЕР!!!
@@ -158,8 +160,10 @@ namespace SmsMobile
                 System.Net.HttpWebResponse res = (System.Net.HttpWebResponse)req.GetResponse();
                 if (!(string.IsNullOrEmpty(res.Headers["Set-Cookie"]))) { temp.SecretKey4 = res.Headers["Set-Cookie"]; }
                 System.IO.Stream myResponseStream = res.GetResponseStream();
-                Bitmap bitmap = new Bitmap(myResponseStream);
+                System.IO.MemoryStream picture = new System.IO.MemoryStream();
+                myResponseStream.CopyTo(picture);
                 res.Close();
+                Bitmap bitmap = new Bitmap(picture);
                 return bitmap;
             }
             catch (System.Exception)
@@ -213,17 +217,17 @@ namespace SmsMobile
                 // page.
                 byte[] requestData = System.Text.Encoding.GetEncoding(kod).GetBytes(posting);
                 req.AllowWriteStreamBuffering = true;
+                req.ContentType = CType;
                 System.IO.Stream requestStream = req.GetRequestStream();
                 requestStream.Write(requestData, 0, requestData.Length);
                 requestStream.Close();
             }
             catch (Exception e10)
             {
-                System.Windows.Forms.MessageBox.Show("{0}", e10.Message.ToString());
+                System.Windows.Forms.MessageBox.Show(e10.Message.ToString());
             }
             try
             {
-                req.ContentType = CType;
                 System.Net.HttpWebResponse res = (System.Net.HttpWebResponse)req.GetResponse();
                 Encoding enc = System.Text.Encoding.GetEncoding(kod);
                 System.IO.Stream myResponseStream = res.GetResponseStream();
@@ -286,7 +290,7 @@ namespace SmsMobile
         }
         /// <summary>
         /// temp.number needs at least 10 characters: "9031234567" gives prefix "903" and number
-        /// "1234567". text and Key are inserted as given.
+        /// "1234567". text is URL-encoded and Key is inserted as given.
         /// </summary>
         public Beeline(string Key, string text)
         {
@@ -297,7 +301,7 @@ namespace SmsMobile
 
             string URI = "http://www.beeline.ru/sms/index.wbp";
             Sender SSS = new Sender();
-            string posting = "send=&smstext=" + text + "&smstoprefix=" + num + "&smsto=" + num2 + "&dirtysmstext=" + text + "&confirm_key=&confirmcode=" + Key + "&x=59&y=8";
+            string posting = "send=&smstext=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&smstoprefix=" + num + "&smsto=" + num2 + "&dirtysmstext=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&confirm_key=&confirmcode=" + Key + "&x=59&y=8";
             string CType = "application/x-www-form-urlencoded";
             SSS.PostToSite(URI, posting, temp.cookies, 1251, URI, 0, 0, CType, 0);
         }
@@ -376,7 +380,7 @@ namespace SmsMobile
             string req2 = "";
             for (int i = 3; i < 10; i++) req2 = req2 + temp.number[i].ToString();
 
-            string posting = "id=4993&action=submit&Prefix=%2B7" + req1 + "&Address=" + req2 + "&code=" + Key + "&Message=" + text + "&Submit=%CE%F2%EF%F0%E0%E2%E8%F2%FC";
+            string posting = "id=4993&action=submit&Prefix=%2B7" + req1 + "&Address=" + req2 + "&code=" + Key + "&Message=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&Submit=%CE%F2%EF%F0%E0%E2%E8%F2%FC";
             string CType = "application/x-www-form-urlencoded";
 
             // Redirects are not followed here, unlike MegaCentr1.
@@ -411,7 +415,7 @@ namespace SmsMobile
             string URI = "http://www.megafoncenter.ru/";
             string url = "http://www.megafoncenter.ru/bel/sms_gate/";
             Sender SSS = new Sender();
-            string posting = "id=21058&action=submit&Address=%2B7" + temp.number + "&code=" + Key + "&Message=" + text + "&Submit=%CE%F2%EF%F0%E0%E2%E8%F2%FC";
+            string posting = "id=21058&action=submit&Address=%2B7" + temp.number + "&code=" + Key + "&Message=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&Submit=%CE%F2%EF%F0%E0%E2%E8%F2%FC";
             string CType = "application/x-www-form-urlencoded";
             SSS.PostToSite(URI, posting, temp.cookies, 1251, url, 0, 0, CType, 0);
         }

@@ -57,7 +57,7 @@ namespace SmsMobile
             Sender ss = new Sender();
             string strContentType = "application/x-www-form-urlencoded";
 
-            string strFieldsForPost = "object=smssender&mode=send_sms&phone=7" + temp.number + "&sendtext=" + text + "&captcha=" + Key + "&sid=" + temp.SecretKey;
+            string strFieldsForPost = "object=smssender&mode=send_sms&phone=7" + temp.number + "&sendtext=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&captcha=" + Key + "&sid=" + temp.SecretKey;
 
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, siteTo, 0, 0, strContentType, 0);
         }

@@ -67,7 +67,7 @@ namespace SmsMobile
 
             // sendtext_len is the text length, against a fixed maximum of 264.
             string strFieldsForPost = "destination=sms&action=send&tmpl=&phone_prefix=7" + number1 + "&phone_suffix=" + number2 + "&sendtext_len="+text.Length+
-                "&sendtext_len_max=264&sendtext="+text+"&key_word="+Key+"&digest="+temp.SecretKey;
+                "&sendtext_len_max=264&sendtext="+System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251))+"&key_word="+Key+"&digest="+temp.SecretKey;
 
 
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, urlReferrer, 0, 0, strContentType, 0);

@@ -15,7 +15,7 @@ namespace SmsMobile
             Sender ss = new Sender();
             string siteTo51 = @"http://www.samara-gsm.ru/?smssended=1";
             // chars is a fixed pre-encoded value.
-            string strFieldsForPost51 = "object=smssender&mode=send_sms&phone=7" + temp.number + "&sendtext=" + text +
+            string strFieldsForPost51 = "object=smssender&mode=send_sms&phone=7" + temp.number + "&sendtext=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) +
                 "&chars=%3Cfont+color%3D%27green%27%3E8%3C%2Ffont%3E&x=5&y=12";
             string strContentType51 = "application/x-www-form-urlencoded";
             

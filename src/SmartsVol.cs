@@ -69,7 +69,7 @@ namespace SmsMobile
 
             string year = Convert.ToString(now.Year);
 
-            string strFieldsForPost51 = "MMObjectType=0&isFree=1&MMObjectID=&Layer=&antispamText=" + Key + "&textTableRecordId=" + temp.SecretKey + "&To=" + temp.number + "&Msg=" + text + "&count=" + text.Length + "&Day=" + day +
+            string strFieldsForPost51 = "MMObjectType=0&isFree=1&MMObjectID=&Layer=&antispamText=" + Key + "&textTableRecordId=" + temp.SecretKey + "&To=" + temp.number + "&Msg=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&count=" + text.Length + "&Day=" + day +
                     "&Mon=" + mon + "&Year=" + year + "&Hour=" + now.Hour.ToString() + "&Min=" + now.Minute.ToString() + "&x=34&y=16";
             ss.PostToSite(siteTo51, strFieldsForPost51, temp.cookies, 1251, urlReferrer51, 1, 0, strContentType51, 1);
            

@@ -78,7 +78,7 @@ namespace SmsMobile
             string urlReferrer = "https://sms.tatincom.ru/cgi-bin/cgi.exe?function=sms_send&isFree=1";
             string strContentType = "application/x-www-form-urlencoded";
 
-            string strFieldsForPost = "sKod=" + number1 + "&To=" + temp.number + "&Msg=" + text + "&Sign=&count=" + text.Length +"&Hour="+ d.Hour.ToString()+"&Min="+ d.Minute.ToString() + "&Day=" + day+"&Mon="+ m +"&Year="+ year;
+            string strFieldsForPost = "sKod=" + number1 + "&To=" + temp.number + "&Msg=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&Sign=&count=" + text.Length +"&Hour="+ d.Hour.ToString()+"&Min="+ d.Minute.ToString() + "&Day=" + day+"&Mon="+ m +"&Year="+ year;
 
 
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, urlReferrer, 1, 0, strContentType, 1);

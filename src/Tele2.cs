@@ -57,7 +57,7 @@ namespace SmsMobile
             Sender ss = new Sender();
             string strContentType = "application/x-www-form-urlencoded";
 
-            string strFieldsForPost = "msisdn=" + temp.number + "&message=" + text + "&captcha=" + Key + "&captcha_id=" + temp.SecretKey;
+            string strFieldsForPost = "msisdn=" + temp.number + "&message=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) + "&captcha=" + Key + "&captcha_id=" + temp.SecretKey;
 
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, siteTo, 0, 0, strContentType, 0);
         }

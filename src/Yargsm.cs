@@ -46,7 +46,7 @@ namespace SmsMobile
             Sender ss = new Sender();
             string strContentType = "application/x-www-form-urlencoded";
             // count is 155 minus the text length, matching col=155.
-            string strFieldsForPost = "col=155&phone=7" + temp.number + "&code=" + Key + "&uname=" + temp.SecretKey + "&message=" + text +
+            string strFieldsForPost = "col=155&phone=7" + temp.number + "&code=" + Key + "&uname=" + temp.SecretKey + "&message=" + System.Web.HttpUtility.UrlEncode(text, System.Text.Encoding.GetEncoding(1251)) +
                 "&count=" + (155 - text.Length) + "&acttime=60&Submit=%CE%F2%EF%F0%E0%E2%E8%F2%FC";
                       
             ss.PostToSite(siteTo, strFieldsForPost, temp.cookies, 1251, siteTo, 0, 0, strContentType, 0);

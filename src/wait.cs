@@ -388,7 +388,7 @@ namespace SmsMobile
 						temp.rez=2;
 						this.Close();
 					}
-					else {i=0;this.Close();}
+					i=0;this.Close();
 				}
 			}
 			else

@@ -17,7 +17,7 @@ namespace SmsMobile.Tests
     /// </summary>
     public class JobsTests
     {
-        const string Text = "Привет, это SmsMobile";
+        const string Text = "Привет & пока: 2+2=4, 100%";
         static readonly string folder = Path.Combine(Path.GetTempPath(), "smsmobile-tests");
         static readonly string outbox = Path.Combine(folder, "outbox.txt");
 
@@ -40,6 +40,7 @@ namespace SmsMobile.Tests
             Assert.Equal("MtsBel", Search("375292234567"));
             Assert.Equal("", Search("8554012345"));
             Assert.Equal("", Search(""));
+            Assert.Equal("", Search("903"));
             // A name already found is kept: the form clears it before each search.
             temp.oper = "Etc";
             new SearchOperator("9031234567");
@@ -67,11 +68,20 @@ namespace SmsMobile.Tests
                 temp.update = 0;
                 new Version();
                 Assert.Equal(0, temp.update);
+                Assert.Equal(0, new Version().Scan("<html><body>Not found</body></html>"));
             }
             finally
             {
                 File.WriteAllText(version, temp.ver);
             }
+        }
+
+        [Fact]
+        public void Requests_take_no_bad_certificate_and_no_refused_socket_as_a_page()
+        {
+            Assert.False(new TrustAllCertificatePolicy().CheckValidationResult(null, null, null, -2146762487));
+            // Nothing listens on 127.0.0.2: the gateway takes 127.0.0.1 only.
+            Assert.Equal("", new Sender().Soc("127.0.0.2", "/"));
         }
 
         [Theory]
@@ -110,7 +120,7 @@ namespace SmsMobile.Tests
         [InlineData("9145234567", "sms.kamchatka.ru", "Num2=9145234567")]
         [InlineData("9015234567", "www.skylink.ru", "ctl00$pageContent$TextBox2=9015234567")]
         [InlineData("9149234567", "icm.magadan.ru", "To=9149234567")]
-        [InlineData("375291234567", "websms.velcom.by", "phone=1234567 num=119")]
+        [InlineData("375291234567", "websms.velcom.by", "phone=1234567 num=114")]
         [InlineData("375331234567", "www.freesms.mts.by", "NDC=33 mobnum=1234567")]
         public void Send_job_posts_the_number_and_text(string number, string host, string sent)
         {

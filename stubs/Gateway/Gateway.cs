@@ -1,16 +1,18 @@
 // Stand-in for the operators' web-SMS sites and the update site (http://updates.example/version.html),
 // which can't be reached from here. It listens on 127.0.0.1 port 80 only: as the HTTP proxy that the
 // program's requests go through (absolute-URI requests, and CONNECT for the https operators, ended
-// here with a self-signed certificate made at start with openssl), and as the plain web server that
-// Sender.Soc connects to (Host header). Pages carry fresh cookies and keys, each picture draws a new
-// code, a post is accepted when one of its values is the host's current code (or the host draws no
-// pictures) and is then added as one line to outbox.txt. It contacts no other address.
+// here with a self-signed certificate for the hosts below, made at start with openssl and put in this
+// user's Mono trust store), and as the plain web server that Sender.Soc connects to (Host header).
+// Pages carry fresh cookies and keys and go gzip-compressed to a client that accepts it, each picture
+// draws a new code, a post is accepted when one of its values is the host's current code (or the
+// host draws no pictures) and is then added as one line to outbox.txt. It contacts no other address.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
@@ -68,6 +70,7 @@ namespace SmsMobile.Stubs
         static readonly Random random = new Random();
         static string folder;
         static X509Certificate2 certificate;
+        [ThreadStatic] static bool gzip;
 
         /// <summary>Args: the folder of version.txt and outbox.txt (default: stubs).</summary>
         public static void Main(string[] args)
@@ -106,20 +109,28 @@ namespace SmsMobile.Stubs
             string dir = Path.Combine(Path.GetTempPath(), "smsmobile-gateway");
             Directory.CreateDirectory(dir);
             string key = Path.Combine(dir, "key.pem"), cert = Path.Combine(dir, "cert.pem"), p12 = Path.Combine(dir, "cert.p12");
-            OpenSsl("req -x509 -newkey rsa:2048 -nodes -days 30 -subj /CN=stand-in -keyout " + key + " -out " + cert);
+            OpenSsl("req -x509 -newkey rsa:2048 -nodes -days 30 -subj /CN=stand-in -addext subjectAltName=DNS:" +
+                string.Join(",DNS:", Hosts.Keys) + " -keyout " + key + " -out " + cert);
             OpenSsl("pkcs12 -export -passout pass:stand-in -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -in " + cert + " -inkey " + key + " -out " + p12);
+            // Mono's TLS reads the user's trusted roots from this folder, one file per subject hash.
+            string trust = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "new-certs", "Trust");
+            Directory.CreateDirectory(trust);
+            File.Copy(cert, Path.Combine(trust, OpenSsl("x509 -noout -subject_hash -in " + cert).Trim() + ".0"), true);
             return new X509Certificate2(p12, "stand-in");
         }
 
-        static void OpenSsl(string arguments)
+        static string OpenSsl(string arguments)
         {
             ProcessStartInfo info = new ProcessStartInfo("openssl", arguments);
             info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
             info.RedirectStandardError = true;
             Process p = Process.Start(info);
+            string output = p.StandardOutput.ReadToEnd();
             p.StandardError.ReadToEnd();
             p.WaitForExit();
             if (p.ExitCode != 0) throw new Exception("openssl " + arguments);
+            return output;
         }
 
         static void Serve(TcpClient client)
@@ -164,6 +175,7 @@ namespace SmsMobile.Stubs
                             if (n <= 0) return;
                             read += n;
                         }
+                        gzip = headers.ContainsKey("Accept-Encoding") && headers["Accept-Encoding"].Contains("gzip");
                         bool close = headers.ContainsKey("Connection") && headers["Connection"].ToLower() == "close";
                         Answer(s, method, host, target, body, close);
                         if (close) return;
@@ -274,7 +286,14 @@ namespace SmsMobile.Stubs
 
         static void Reply(Stream s, string status, string type, byte[] body, string cookie, bool close)
         {
-            string head = "HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + body.Length +
+            bool pack = gzip && type.StartsWith("text/html");
+            if (pack)
+            {
+                MemoryStream packed = new MemoryStream();
+                using (GZipStream g = new GZipStream(packed, CompressionMode.Compress)) g.Write(body, 0, body.Length);
+                body = packed.ToArray();
+            }
+            string head = "HTTP/1.1 " + status + "\r\nContent-Type: " + type + (pack ? "\r\nContent-Encoding: gzip" : "") + "\r\nContent-Length: " + body.Length +
                 (cookie == null ? "" : "\r\nSet-Cookie: " + cookie) + (close ? "\r\nConnection: close" : "") + "\r\n\r\n";
             Write(s, head, body);
         }
